@@ -197,7 +197,6 @@ public class MenuController : MonoBehaviour
         else if (PlayerPrefs.GetInt(GameManager.instance.xp) < weapons[gunCounter].xp)
         {
             g_purchasePannel.SetActive(false);
-            AddDesignEvent("not Enough Coins to Purchase " + weapons[gunCounter].weaponName);
             g_notEnoughPannel.SetActive(true);
             AddDesignEvent("Not enough XP to purchase to Purchase " + weapons[gunCounter].weaponName);
             missingItem.text = "You don't have enough XP to purchase " + weapons[gunCounter].weaponName + " need more " + (weapons[gunCounter].xp - PlayerPrefs.GetInt(GameManager.instance.xp)) + " XP";
@@ -294,6 +293,7 @@ public class MenuController : MonoBehaviour
                 g_nextButton.SetActive(true);
                 lockedIcon.SetActive(false);
                 priceText.text = "Owned";
+                priceText.gameObject.SetActive(true);
                 requirementPanel.SetActive(false);
                 g_purchaseButton.SetActive(false);
                 

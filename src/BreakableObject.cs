@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BreakableObject : MonoBehaviour
+{
+    public string fishName;
+}
