@@ -33,9 +33,9 @@ public static class Scenes
         var gs = m.gunSelection = Make("Gun Selection", null, false);
         m.weapons = new List<Weapon>
         {
-            Gun(0, "Hawaiian Sling", 0, 0, 40, 35, 50, 20, 80),
-            Gun(1, "Pole Spear", 250, 100, 55, 50, 60, 30, 60),
-            Gun(2, "Band Speargun", 500, 300, 70, 70, 65, 50, 45),
+            Gun("Hawaiian Sling", 0, 0, 40, 35, 50, 20, 80),
+            Gun("Pole Spear", 250, 100, 55, 50, 60, 30, 60),
+            Gun("Band Speargun", 500, 300, 70, 70, 65, 50, 45),
         };
         m.guns = m.weapons.ConvertAll(w => Make(w.weaponName, gs, false)).ToArray();
         m.previousGunB = Make("Previous Gun", gs);
@@ -100,7 +100,6 @@ public static class Scenes
 
         Fish("Grouper", "Giant Grouper", new Vector3(0, -5, 10));
         Fish("Snapper", "Red Snapper", new Vector3(6, -8, 20));
-        Fish("Barracuda", "Great Barracuda", new Vector3(-4, -2, 30));
         var label = Make("Fish Label", null, false);
         label.AddComponent<OnScreenFishIndicator>().fishNameText = label.AddComponent<Text>();
     }
@@ -115,9 +114,9 @@ public static class Scenes
 
     static Text Label(string name, GameObject parent) => Make(name, parent).AddComponent<Text>();
 
-    static Weapon Gun(int index, string name, float price, float xp, params float[] stats) => new Weapon
+    static Weapon Gun(string name, float price, float xp, params float[] stats) => new Weapon
     {
-        weaponIndex = index, weaponName = name, price = price, xp = xp,
+        weaponName = name, price = price, xp = xp,
         power = stats[0], spearSpeed = stats[1], stability = stats[2], zoom = stats[3], reloadSpeed = stats[4],
     };
 

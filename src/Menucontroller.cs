@@ -69,7 +69,7 @@ public class MenuController : MonoBehaviour
     {
         // isMainMenu keeps Escape from opening the exit panel while gun or level selection is
         // showing.
-        if(Input.GetKey(KeyCode.Escape)==true && isMainMenu == true)
+        if(Input.GetKeyDown(KeyCode.Escape)==true && isMainMenu == true)
         {
             AddDesignEvent("exit Dialog Open");
             ConsoliAds.Instance.ShowInterstitial(0);

@@ -25,6 +25,7 @@ public class OnScreenFishIndicator : MonoBehaviour {
         fishNameText.text = target.GetComponent<BreakableObject>().fishName;
         gameObject.SetActive(true);
         // The label hides 3 seconds after this call.
+        CancelInvoke("DisableGameObj");
         Invoke("DisableGameObj", 3f);
     }
     void DisableGameObj()

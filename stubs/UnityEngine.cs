@@ -190,6 +190,7 @@ public static class PlayerLoop
                 p.owner.Call(p.method);
             }
         }
+        Input.heldBefore = new(Input.held);
     }
 
     public static void Wait(float seconds)
@@ -233,9 +234,9 @@ public enum KeyCode { Escape }
 
 public static class Input
 {
-    public static HashSet<KeyCode> held = new();
+    public static HashSet<KeyCode> held = new(), heldBefore = new();
 
-    public static bool GetKey(KeyCode key) => held.Contains(key);
+    public static bool GetKeyDown(KeyCode key) => held.Contains(key) && !heldBefore.Contains(key);
 }
 
 public static class Application

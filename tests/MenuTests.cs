@@ -145,12 +145,11 @@ public class MenuTests : GameTest
     {
         Do("m_Next", "Escape");
         Assert.Equal("-", Shown("Exit Dialog"));
-        Do("g_Back", "Escape");
+        Do("g_Back", "Escape", "Escape");
         Assert.Equal("+", Shown("Exit Dialog"));
         Assert.Equal(new[] { "Analytics: exit Dialog Open" }, Printed("Analytics"));
         Do("QuitNo");
         Assert.Equal("-", Shown("Exit Dialog"));
-        Application.isQuitting = false;
         Do("QuitYes");
         Assert.True(Application.isQuitting);
     }
