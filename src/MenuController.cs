@@ -47,7 +47,7 @@ public class MenuController : MonoBehaviour
         // play.
         PlayerPrefs.SetInt(GameManager.instance.guns[0], 1);
         // An unset lastWeapon key reads as 0, so the first run shows gun 0.
-        IsGunAvalible(PlayerPrefs.GetInt(GameManager.instance.lastWeapon));
+        ShowGun(PlayerPrefs.GetInt(GameManager.instance.lastWeapon));
 
         SetXPVCText();
         // Ads are requested only while "Inaap" is 0, which is also what an unset key returns.
@@ -172,9 +172,9 @@ public class MenuController : MonoBehaviour
             PlayerPrefs.SetInt(GameManager.instance.coins, PlayerPrefs.GetInt(GameManager.instance.coins) - (int)weapons[gunCounter].price);
             SetXPVCText();
             // Ownership is stored as 1 under the gun's GameManager.instance.guns key, the same key
-            // that IsGunAvalible reads.
+            // that ShowGun reads.
             PlayerPrefs.SetInt(GameManager.instance.guns[gunCounter], 1);
-            IsGunAvalible(gunCounter);
+            ShowGun(gunCounter);
             g_purchasePannel.SetActive(false);
             // The not-enough panel also shows the message for a successful purchase.
             g_notEnoughPannel.SetActive(true);
@@ -225,7 +225,7 @@ public class MenuController : MonoBehaviour
         if (gunCounter < guns.Length - 1)
         {
             gunCounter = gunCounter + 1;
-            // Every gun is hidden first because IsGunAvalible only activates the selected one.
+            // Every gun is hidden first because ShowGun only activates the selected one.
             for (int i = 0; i < guns.Length; i++)
             {
                 guns[i].SetActive(false);
@@ -236,7 +236,7 @@ public class MenuController : MonoBehaviour
             {
                 nextGunB.SetActive(false);
             }
-            IsGunAvalible(gunCounter);
+            ShowGun(gunCounter);
             previousGunB.SetActive(true);
         }
     }
@@ -255,7 +255,7 @@ public class MenuController : MonoBehaviour
             {
                 previousGunB.SetActive(false);
             }
-            IsGunAvalible(gunCounter);
+            ShowGun(gunCounter);
             nextGunB.SetActive(true);
         }
 
@@ -279,7 +279,7 @@ public class MenuController : MonoBehaviour
     /// Shows gun index and syncs gunCounter, GameManager.instance.weaponSelected, the ownership UI
     /// and the stat bars. It does not hide the other guns, so callers must do that first.
     /// </summary>
-    void IsGunAvalible(int index)
+    void ShowGun(int index)
     {
         guns[index].SetActive(true);
         gunCounter = index;
